@@ -1,0 +1,97 @@
+using System;
+using EApp.Utils;
+using EApp.Utils.StaticEnum;
+using Newtonsoft.Json;
+using RestSharp;
+
+namespace EApp.Services
+{
+    public class PersonRelationshipServices : BaseServices
+    {
+        private const string ListAllUri = "/dorvomex/api/v1.0/person-relationship/get-list";
+        private const string UpdateUri = "/dorvomex/api/v1.0/person-relationship";
+
+        public static ResponseDataModel GetAll()
+        {
+            var client = new RestClient(BaseApiUrl);
+            var request = new RestRequest(ListAllUri, Method.GET);
+            request.AddHeader("refreshtocken", TokenApi);
+            try
+            {
+                var response = client.Execute(request);
+                if (response.IsSuccessful)
+                {
+                    return JsonConvert.DeserializeObject<ResponseDataModel>(response.Content);
+                }
+            }
+            catch (Exception)
+            {
+                return ResponseCreator.CreateResponseData(ResponseStatus.Exception);
+            }
+            return ResponseCreator.CreateResponseData(ResponseStatus.Error);
+        }
+
+        public static ResponseModel Create(string model)
+        {
+            var client = new RestClient(BaseApiUrl);
+            var request = new RestRequest(UpdateUri, Method.POST);
+            request.AddHeader("refreshtocken", TokenApi);
+            request.AddParameter("application/json", model, ParameterType.RequestBody);
+            try
+            {
+                var response = client.Execute(request);
+                if (response.IsSuccessful)
+                {
+                    return JsonConvert.DeserializeObject<ResponseModel>(response.Content);
+                }
+            }
+            catch (Exception)
+            {
+                return ResponseCreator.CreateResponse(ResponseStatus.Exception);
+            }
+            return ResponseCreator.CreateResponse(ResponseStatus.Error);
+        }
+
+        public static ResponseModel Update(string model)
+        {
+            var client = new RestClient(BaseApiUrl);
+            var request = new RestRequest(UpdateUri, Method.PUT);
+            request.AddHeader("refreshtocken", TokenApi);
+            request.AddParameter("application/json", model, ParameterType.RequestBody);
+            try
+            {
+                var response = client.Execute(request);
+                if (response.IsSuccessful)
+                {
+                    return JsonConvert.DeserializeObject<ResponseModel>(response.Content);
+                }
+            }
+            catch (Exception)
+            {
+                return ResponseCreator.CreateResponse(ResponseStatus.Exception);
+            }
+            return ResponseCreator.CreateResponse(ResponseStatus.WarningUpdate);
+        }
+
+        public static ResponseModel Delete(string model)
+        {
+            var client = new RestClient(BaseApiUrl);
+            var request = new RestRequest(UpdateUri, Method.DELETE);
+            request.AddHeader("refreshtocken", TokenApi);
+            request.AddParameter("application/json", model, ParameterType.RequestBody);
+            try
+            {
+                var response = client.Execute(request);
+                if (response.IsSuccessful)
+                {
+                    return JsonConvert.DeserializeObject<ResponseModel>(response.Content);
+                }
+            }
+            catch (Exception)
+            {
+                return ResponseCreator.CreateResponse(ResponseStatus.Exception);
+            }
+            return ResponseCreator.CreateResponse(ResponseStatus.WarningUpdate);
+        }
+    }
+}
