@@ -590,7 +590,7 @@ namespace EApp.Web.Controllers
                                                 return Json(ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BMH_BHBT_TongSoTien_BHBS, "InputMoney-BHBT_TV_TTTBVV"), JsonRequestBehavior.AllowGet);
                                             }
 
-                                            var responseBHBT2 = EApp.Web.Common.Calculator.Process.BHBT_TV_TTTBVV(chiPhiNhap, doubleIllustrationInsuranceTotal, gender);
+                                            var responseBHBT2 = EApp.Web.Common.Calculator.Process.BHBT_TV_TTTBVV(chiPhiNhap, doubleIllustrationInsuranceTotal, _age);
                                             if (!responseBHBT2.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT2.Value);
@@ -620,7 +620,7 @@ namespace EApp.Web.Controllers
                                                 return Json(ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BMH_BHBT_TongSoTien_BHBS, "InputMoney-BHBT_TTVV"), JsonRequestBehavior.AllowGet);
                                             }
 
-                                            var responseBHBT3 = EApp.Web.Common.Calculator.Process.BHBT_TTVV(chiPhiNhap, doubleIllustrationInsuranceTotal, gender);
+                                            var responseBHBT3 = EApp.Web.Common.Calculator.Process.BHBT_TTVV(chiPhiNhap, doubleIllustrationInsuranceTotal, _age);
                                             if (!responseBHBT3.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT3.Value);
