@@ -35,7 +35,7 @@ namespace EApp.Services
             var client = new RestClient(BaseApiUrl);
             var request = new RestRequest(UpdateUri, Method.GET);
             request.AddHeader("refreshtocken", TokenApi);
-            request.AddParameter("application/json", id, ParameterType.RequestBody);
+            request.AddParameter("id", id);
 
             try
             {

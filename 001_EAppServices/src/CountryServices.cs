@@ -1,6 +1,6 @@
 /*
  * Reads the country list from the remote API and sends create, update and delete requests to the
- * resource path held in UpdateUri, which is a different resource from the one listed. Each static
+ * country resource path held in UpdateUri, the same resource as the one listed. Each static
  * call builds its own client and request, adds the inherited TokenApi as the refreshtocken header
  * and executes synchronously. A successful reply is parsed from JSON. An exception in the try
  * gives BadRequest, and any other failure gives a fixed fallback status.
@@ -19,7 +19,7 @@ namespace EApp.Services
         /// All three write methods use this path, so changing it moves create, update and delete
         /// together.
         /// </summary>
-        private const string UpdateUri = "/dorvomex/api/v1.0/marial-status";
+        private const string UpdateUri = "/dorvomex/api/v1.0/country";
 
         public static ResponseDataModel GetAll()
         {
