@@ -39,6 +39,7 @@ namespace EApp.Web.Controllers
                     {
                         default: return StaticEnum.ActionType.Add;
                         case "add": return StaticEnum.ActionType.Add;
+                        case "create": return StaticEnum.ActionType.Create;
                         case "edit": return StaticEnum.ActionType.Edit;
                         case "delete": return StaticEnum.ActionType.Delete;
                         case "show": return StaticEnum.ActionType.Show;

@@ -220,7 +220,7 @@ namespace EApp.Web.Controllers
                         _OrgannizationPhone1 = Request["OrgannizationPhone1"];
                         _OrgannizationPhone2 = Request["OrgannizationPhone2"];
                         _OrgannizationEmail = Request["OrgannizationEmail"];
-                        _PersonRelationshipId = Request["OrgannizationEmail"];
+                        _PersonRelationshipId = Request["PersonRelationshipId"];
                         _OrgannizationFullName = Request["OrgannizationFullName"];
                         _OrgannizationBirthDay = Request["OrgannizationBirthDay"];
                         personOrganigationAge = DateTime.Today.Subtract(ConvertUtil.ToDateTime(_OrgannizationBirthDay)).Days / 365;
@@ -704,6 +704,10 @@ namespace EApp.Web.Controllers
 
                         foreach (var reputationIsllu in listInsuranceMoreIllustaController)
                         {
+                            if (illustrationId > 0)
+                            {
+                                reputationIsllu.IllustrationId = illustrationId;
+                            }
                             var responseProcessInsuranceMoreIllustration = ProcessInsuranceMoreIllustration(reputationIsllu);
                             if (responseProcessInsuranceMoreIllustration.StatusCode != "00")
                             {
