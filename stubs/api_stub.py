@@ -42,13 +42,21 @@ class Store:
         self.last_id = {name: max((row["Id"] for row in rows), default=0) for name, rows in self.tables.items()}
 
     def find(self, name, key, value):
-        return next((row for row in self.tables[name] if str(row.get(key)) == str(value)), None)
+        return next((row for row in self.tables[name] if same(row.get(key), value)), None)
 
     def add(self, name, record):
         self.last_id[name] += 1
         record["Id"] = self.last_id[name]
         self.tables[name].append(record)
         return record["Id"]
+
+
+def same(a, b):
+    """Equal as numbers where both read as numbers (an Id comes as 4, "4" or 4.0), else as text."""
+    try:
+        return float(a) == float(b)
+    except (TypeError, ValueError):
+        return str(a) == str(b)
 
 
 def public_user(user):

@@ -41,11 +41,14 @@ namespace EApp.Tests
         }
 
         [Fact]
-        public void ARecordIsCreatedAndDeletedById()
+        public void ARecordIsCreatedUpdatedAndDeletedById()
         {
             var created = PersonBuyInsuranceServices.Create(JsonConvert.SerializeObject(new PersonBuyInsuranceModel { FullName = "Lê Văn Cường" }));
             Assert.Equal("00", created.StatusCode);
             var id = Convert.ToDecimal(created.Data);
+
+            Assert.Equal("00", PersonBuyInsuranceServices.Update(JsonConvert.SerializeObject(new PersonBuyInsuranceModel { Id = id, FullName = "Lê Văn Cương" })).StatusCode);
+            Assert.Contains(JsonConvert.DeserializeObject<List<PersonBuyInsuranceModel>>(PersonBuyInsuranceServices.GetAll().Data), o => o.Id == id && o.FullName == "Lê Văn Cương");
 
             Assert.Equal("00", PersonBuyInsuranceServices.Delete((int)id).StatusCode);
             Assert.DoesNotContain(JsonConvert.DeserializeObject<List<PersonBuyInsuranceModel>>(PersonBuyInsuranceServices.GetAll().Data), o => o.Id == id);
