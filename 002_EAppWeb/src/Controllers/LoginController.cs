@@ -73,8 +73,9 @@ namespace EApp.Web.Controllers
                     text[i] = CaptchaChars[CaptchaRandom.Next(CaptchaChars.Length)];
                 }
             }
-            Session[CaptchaSessionKey] = new string(text);
-            return File(DrawCaptcha(new string(text)), "image/png");
+            var captcha = new string(text);
+            Session[CaptchaSessionKey] = captcha;
+            return File(DrawCaptcha(captcha), "image/png");
         }
 
         private ActionResult LoginForm(LoginItem model, string message, decimal? loginFail = null)

@@ -25,8 +25,9 @@ namespace EApp.Web.Controllers
             {
                 return Redirect("/");
             }
-            ViewBag.Do = DoAction == StaticEnum.ActionType.Edit ? "edit" : "add";
-            return View(DoAction == StaticEnum.ActionType.Edit ? SignedInUser(provider) : new LoginItem());
+            var edit = DoAction == StaticEnum.ActionType.Edit;
+            ViewBag.Do = edit ? "edit" : "add";
+            return View(edit ? SignedInUser(provider) : new LoginItem());
         }
 
         /// <summary>
