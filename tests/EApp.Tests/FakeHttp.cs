@@ -12,8 +12,8 @@ using Newtonsoft.Json;
 namespace EApp.Tests
 {
     /// <summary>
-    /// One request to a controller: its values (form and query string), cookies and session, and
-    /// the cookies that the controller sets on the response.
+    /// One client's request to a controller: its values (form and query string), cookies, session
+    /// and address, and the cookies that the controller sets on the response.
     /// </summary>
     public sealed class FakeHttp
     {
@@ -21,12 +21,14 @@ namespace EApp.Tests
         public readonly HttpCookieCollection RequestCookies = new HttpCookieCollection();
         public readonly HttpCookieCollection ResponseCookies = new HttpCookieCollection();
         public readonly Dictionary<string, object> Session = new Dictionary<string, object>();
+        public readonly string ClientAddress = System.Guid.NewGuid().ToString();
 
         public T Attach<T>(T controller) where T : Controller
         {
             var request = new Mock<HttpRequestBase>();
             request.Setup(o => o[It.IsAny<string>()]).Returns((string key) => Values[key]);
             request.Setup(o => o.Cookies).Returns(RequestCookies);
+            request.Setup(o => o.UserHostAddress).Returns(ClientAddress);
 
             var response = new Mock<HttpResponseBase>();
             response.Setup(o => o.Cookies).Returns(ResponseCookies);

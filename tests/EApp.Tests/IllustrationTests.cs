@@ -96,6 +96,19 @@ namespace EApp.Tests
         }
 
         [Fact]
+        public void ABaseFeeBelowTheMinimumIsRefusedWhateverFeeIsPosted()
+        {
+            var form = Submission("Lý Văn Đức");
+            form["TypeBuyInsurance"] = "1";
+            form["BMH_Insurance_Total"] = "300000000";
+
+            var response = Post(form);
+
+            Assert.Equal(ValidateConst.BMH_InsuranceFeebase_Min, response.Message);
+            Assert.Equal("BMH_Insurance_FeeBase", response.Data);
+        }
+
+        [Fact]
         public void ACI20AmountAboveTheSumInsuredIsRefused()
         {
             var form = Submission("Đinh Văn Phúc");

@@ -14,42 +14,45 @@ namespace EApp.Tests
         public void TheRightPasswordSetsTheSignInCookie()
         {
             var http = new FakeHttp();
-            var result = http.Attach(new LoginController()).Index(new LoginItem { USERNAME = "agent", PASSWORD = "agent123" });
+            var controller = http.Attach(new LoginController());
+            var result = controller.Index(new LoginItem { USERNAME = "agent", PASSWORD = "agent123" });
 
             Assert.Equal("/bang-minh-hoa", Assert.IsType<RedirectResult>(result).Url);
             var user = JsonConvert.DeserializeObject<LoginItem>(Encryptor.Decrypt(http.ResponseCookies["ProviderUser"].Value));
             Assert.Equal("Nguyễn Văn An", user.FULLNAME);
-            Assert.Equal("0", http.ResponseCookies["StatusLg"].Value);
+            Assert.Equal(0, controller.GetLoginFail());
         }
 
         [Fact]
-        public void AWrongPasswordCountsUpTheFailures()
+        public void AWrongPasswordCountsUpTheFailuresOfTheClient()
         {
+            // The client sends no cookies back: the count is kept for it all the same.
             var http = new FakeHttp();
-            http.RequestCookies.Add(new System.Web.HttpCookie("StatusLg", "1"));
-            var result = http.Attach(new LoginController()).Index(new LoginItem { USERNAME = "agent", PASSWORD = "wrong" });
+            http.Attach(new LoginController()).Index(new LoginItem { USERNAME = "agent", PASSWORD = "wrong" });
+            var controller = http.Attach(new LoginController());
+            var result = controller.Index(new LoginItem { USERNAME = "agent", PASSWORD = "wrong" });
 
             Assert.IsType<ViewResult>(result);
-            Assert.Equal("2", http.ResponseCookies["StatusLg"].Value);
+            Assert.Equal(2, controller.GetLoginFail());
             Assert.Null(http.ResponseCookies["ProviderUser"]);
         }
 
         [Fact]
         public void AnEmptyPasswordIsRefusedBeforeTheApi()
         {
-            var http = new FakeHttp();
-            var result = Assert.IsType<ViewResult>(http.Attach(new LoginController()).Index(new LoginItem { USERNAME = "agent" }));
+            var controller = new FakeHttp().Attach(new LoginController());
+            var result = Assert.IsType<ViewResult>(controller.Index(new LoginItem { USERNAME = "agent" }));
 
             Assert.NotNull(result.ViewBag.Message);
-            Assert.Null(http.ResponseCookies["StatusLg"]);
+            Assert.Equal(0, controller.GetLoginFail());
         }
 
         [Fact]
         public void AfterThreeFailuresTheCaptchaIsShownAndChecked()
         {
             var http = new FakeHttp();
-            http.RequestCookies.Add(new System.Web.HttpCookie("StatusLg", "3"));
             var controller = http.Attach(new LoginController());
+            controller.SetLoginFail(3);
             Assert.True(((ViewResult)controller.Index()).ViewBag.ShowCaptcha);
 
             var image = Assert.IsType<FileContentResult>(controller.ShowCaptchaImage());

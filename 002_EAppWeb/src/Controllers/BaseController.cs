@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.Caching;
 using System.Web.Mvc;
 
 namespace EApp.Web.Controllers
@@ -72,9 +73,10 @@ namespace EApp.Web.Controllers
 
         public decimal GetLoginFail()
         {
-            if (Request.Cookies["StatusLg"] != null)
+            var loginFail = HttpRuntime.Cache[LoginFailKey];
+            if (loginFail != null)
             {
-                _loginFail = Convert.ToDecimal(Request.Cookies["StatusLg"].Value);
+                _loginFail = (decimal)loginFail;
             }
             return _loginFail;
         }
@@ -94,10 +96,16 @@ namespace EApp.Web.Controllers
 
         public void SetLoginFail(decimal value)
         {
-            HttpCookie cookie = new HttpCookie("StatusLg");
-            cookie.Value = value.ToString();
-            cookie.Expires = DateTime.Now.AddDays(1);
-            Response.SetCookie(cookie);
+            HttpRuntime.Cache.Insert(LoginFailKey, value, null, DateTime.Now.AddDays(1), Cache.NoSlidingExpiration);
+        }
+
+        /// <summary>
+        /// The failed sign-ins are counted on the server for each client address, so that a
+        /// client cannot reset or change its count.
+        /// </summary>
+        private string LoginFailKey
+        {
+            get { return "StatusLg:" + Request.UserHostAddress; }
         }
     }
 }

@@ -23,12 +23,12 @@ namespace EApp.Web.Controllers
         {
             var loginItem = new LoginItem();
             loginItem = LoginItem();
-            loginItem.LoginFail = GetLoginFail();
 
             if (loginItem == null || string.IsNullOrEmpty(loginItem.USERNAME))
             {
                 return Redirect("/");
             }
+            loginItem.LoginFail = GetLoginFail();
 
 
             var model = new FormBMHIllustrationModel();
@@ -196,8 +196,8 @@ namespace EApp.Web.Controllers
                         _buyIdentityNum = Request["BuyIdentityNum"];
                         _buyIdentityDate = Request["BuyIdentityDate"];
                         _buyIdentityPlace = Request["BuyIdentityPlace"];
-                        _buyCountryId = (!string.IsNullOrEmpty(Request["BuyIdentityTypeId"]) && !string.IsNullOrWhiteSpace(Request["BuyIdentityTypeId"])) ? ConvertUtil.ToDecimal(Request["BuyCountryId"]) : 0;
-                        _buyPersonRelationshipId = (!string.IsNullOrEmpty(Request["BuyIdentityTypeId"]) && !string.IsNullOrWhiteSpace(Request["BuyIdentityTypeId"])) ? ConvertUtil.ToDecimal(Request["BuyPersonRelationshipId"]) : 0;
+                        _buyCountryId = (!string.IsNullOrEmpty(Request["BuyCountryId"]) && !string.IsNullOrWhiteSpace(Request["BuyCountryId"])) ? ConvertUtil.ToDecimal(Request["BuyCountryId"]) : 0;
+                        _buyPersonRelationshipId = (!string.IsNullOrEmpty(Request["BuyPersonRelationshipId"]) && !string.IsNullOrWhiteSpace(Request["BuyPersonRelationshipId"])) ? ConvertUtil.ToDecimal(Request["BuyPersonRelationshipId"]) : 0;
                         _buyCareerGroupId = (!string.IsNullOrEmpty(Request["BuyCareerGroupId"]) && !string.IsNullOrWhiteSpace(Request["BuyCareerGroupId"])) ? ConvertUtil.ToDecimal(Request["BuyCareerGroupId"]) : 0;
                         _buyCareerDetail = Request["BuyCareerDetail"];
                         _buyWorkPlace = Request["BuyWorkPlace"];
@@ -436,6 +436,11 @@ namespace EApp.Web.Controllers
                         var doubleIllustrationInsuranceTotal = ConvertUtil.ToDouble(_illustrationModel.Insurance_Total);
 
                         _illustrationModel.Insurance_Feebase = ConvertUtil.ToDecimal(EApp.Web.Common.Calculator.Process.PhiBaoHiemCoBan(doubleIllustrationInsuranceTotal, _age));
+                        responseValidate = ValidateForm(TypeBuyInsurance, _personBuyInsuranceModel, _organizationBuyInsuranceModel, _illustrationModel, _insuranceBeneficiaryModel);
+                        if (responseValidate.StatusCode != "00")
+                        {
+                            return Json(responseValidate, JsonRequestBehavior.AllowGet);
+                        }
 
                         if (TypeBuyInsurance == 1)
                         {
@@ -855,7 +860,7 @@ namespace EApp.Web.Controllers
 
                     if (personBuyInsurance.BirthDay == null)
                     {
-                        res = ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BuyBirthDayEmpty, "BuyPersonRelationshipId");
+                        res = ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BuyBirthDayEmpty, "BuyBirthDay");
                         goto returnData;
                     }
 
@@ -1347,7 +1352,8 @@ namespace EApp.Web.Controllers
 
                 if (!string.IsNullOrEmpty(email_BMBH) || !string.IsNullOrWhiteSpace(email_BMBH))
                 {
-                    model = EmailProcess.SendEmailNotification(string.Empty, email_BMBH, path);
+                    var modelBMBH = EmailProcess.SendEmailNotification(string.Empty, email_BMBH, path);
+                    model = model.IsError ? model : modelBMBH;
                 }
             }
             catch (Exception e)
