@@ -44,7 +44,7 @@ namespace EApp.Services
                 if (response.IsSuccessful)
                 {
                     var rep = JsonConvert.DeserializeObject<ResponseDataModel>(response.Content);
-                    return ResponseCreator.CreateResponseData(StaticEnum.ResponseStatus.Success, rep.Data);
+                    return rep;
                 }
             }
             catch (Exception)
