@@ -43,8 +43,7 @@ namespace EApp.Services
 
                 if (response.IsSuccessful)
                 {
-                    var rep = JsonConvert.DeserializeObject<ResponseDataModel>(response.Content);
-                    return rep;
+                    return JsonConvert.DeserializeObject<ResponseDataModel>(response.Content);
                 }
             }
             catch (Exception)

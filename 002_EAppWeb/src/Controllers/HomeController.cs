@@ -11,8 +11,7 @@ namespace EApp.Web.Controllers
     {
         public ActionResult Index()
         {
-            var provider = new LoginItem();
-            provider = LoginItem();
+            var provider = LoginItem();
             if (string.IsNullOrEmpty(provider.FULLNAME))
             {
                 return Redirect("/");
@@ -22,8 +21,7 @@ namespace EApp.Web.Controllers
 
         public ActionResult GetProfile()
         {
-            var provider = new LoginItem();
-            provider = LoginItem();
+            var provider = LoginItem();
             if (string.IsNullOrEmpty(provider.FULLNAME))
             {
                 return Redirect("/");

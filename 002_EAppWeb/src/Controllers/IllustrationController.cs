@@ -21,8 +21,7 @@ namespace EApp.Web.Controllers
         // GET: Illustration
         public ActionResult Index()
         {
-            var loginItem = new LoginItem();
-            loginItem = LoginItem();
+            var loginItem = LoginItem();
 
             if (loginItem == null || string.IsNullOrEmpty(loginItem.USERNAME))
             {
@@ -177,9 +176,7 @@ namespace EApp.Web.Controllers
 
             try
             {
-                var doActionChecked = DoAction;
-
-                switch (doActionChecked)
+                switch (DoAction)
                 {
                     case StaticEnum.ActionType.Create:
 
