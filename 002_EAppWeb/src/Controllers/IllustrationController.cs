@@ -447,7 +447,7 @@ namespace EApp.Web.Controllers
                         {
                             _ageND = DateTime.Now.Year - (_organizationBuyInsuranceModel.BirthDay.Value).Year;
                         }
-                        var listInsuranceMoreIllustaController = new List<InsuranceMoreIllustrationModel>();
+                        var listInsuranceMoreIllustration = new List<InsuranceMoreIllustrationModel>();
 
                         var strInsuranceMoreIds = Request["InsuranceMoreIds"];
                         var strInsuranceMoreCodes = Request["InsuranceMoreCodes"];
@@ -653,7 +653,7 @@ namespace EApp.Web.Controllers
                                             break;
                                     }
 
-                                    listInsuranceMoreIllustaController.Add(_insuranceMoreIllustration);
+                                    listInsuranceMoreIllustration.Add(_insuranceMoreIllustration);
                                 }
                             }
                         }
@@ -704,13 +704,13 @@ namespace EApp.Web.Controllers
                             return Json(responseProcessInsuranceBeneficiary, JsonRequestBehavior.AllowGet);
                         }
 
-                        foreach (var reputationIsllu in listInsuranceMoreIllustaController)
+                        foreach (var insuranceMoreIllustration in listInsuranceMoreIllustration)
                         {
                             if (illustrationId > 0)
                             {
-                                reputationIsllu.IllustrationId = illustrationId;
+                                insuranceMoreIllustration.IllustrationId = illustrationId;
                             }
-                            var responseProcessInsuranceMoreIllustration = ProcessInsuranceMoreIllustration(reputationIsllu);
+                            var responseProcessInsuranceMoreIllustration = ProcessInsuranceMoreIllustration(insuranceMoreIllustration);
                             if (responseProcessInsuranceMoreIllustration.StatusCode != "00")
                             {
                                 return Json(responseProcessInsuranceMoreIllustration, JsonRequestBehavior.AllowGet);
