@@ -419,7 +419,7 @@ namespace EApp.Web.Controllers
                             return Json(responseValidate, JsonRequestBehavior.AllowGet);
                         }
 
-                        _age = DateTime.Now.Year - (_insuranceBeneficiaryModel.BirthDay.Value).Year;
+                        _age = DateTime.Now.Year - _insuranceBeneficiaryModel.BirthDay.Value.Year;
 
                         if (_AdditionalInsuranceMone > 1)
                         {
@@ -432,7 +432,7 @@ namespace EApp.Web.Controllers
 
                         var doubleIllustrationInsuranceTotal = ConvertUtil.ToDouble(_illustrationModel.Insurance_Total);
 
-                        _illustrationModel.Insurance_Feebase = ConvertUtil.ToDecimal(EApp.Web.Common.Calculator.Process.PhiBaoHiemCoBan(doubleIllustrationInsuranceTotal, _age));
+                        _illustrationModel.Insurance_Feebase = ConvertUtil.ToDecimal(Process.PhiBaoHiemCoBan(doubleIllustrationInsuranceTotal, _age));
                         responseValidate = ValidateForm(TypeBuyInsurance, _personBuyInsuranceModel, _organizationBuyInsuranceModel, _illustrationModel, _insuranceBeneficiaryModel);
                         if (responseValidate.StatusCode != "00")
                         {
@@ -441,11 +441,11 @@ namespace EApp.Web.Controllers
 
                         if (TypeBuyInsurance == 1)
                         {
-                            _ageND = DateTime.Now.Year - (_personBuyInsuranceModel.BirthDay.Value).Year;
+                            _ageND = DateTime.Now.Year - _personBuyInsuranceModel.BirthDay.Value.Year;
                         }
                         else if (TypeBuyInsurance == 2)
                         {
-                            _ageND = DateTime.Now.Year - (_organizationBuyInsuranceModel.BirthDay.Value).Year;
+                            _ageND = DateTime.Now.Year - _organizationBuyInsuranceModel.BirthDay.Value.Year;
                         }
                         var listInsuranceMoreIllustration = new List<InsuranceMoreIllustrationModel>();
 
@@ -478,7 +478,7 @@ namespace EApp.Web.Controllers
                                     _insuranceMoreIllustration.InputMoney = _money == null ? 0 : ConvertUtil.ToDecimal(_money);
                                     _insuranceMoreIllustration.Person = _type == null ? 0 : ConvertUtil.ToDecimal(_type);
 
-                                    if ((_insuranceMoreIllustration.InputMoney <= 0) && _code.ToString().ToLower() != "BHBT_NamVien".ToLower())
+                                    if ((_insuranceMoreIllustration.InputMoney <= 0) && _code.ToLower() != "BHBT_NamVien".ToLower())
                                     {
                                         return Json(ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BMHInsuranceMoreIllustrationEmpty), JsonRequestBehavior.AllowGet);
                                     }
@@ -505,7 +505,7 @@ namespace EApp.Web.Controllers
                                                 return Json(ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BMH_BHBT_Tong_CI20_CI2019, "InputMoney-BHBT_BenhHiemNgheo"), JsonRequestBehavior.AllowGet);
                                             }
 
-                                            var responseBHBT0 = EApp.Web.Common.Calculator.Process.BHBT_BenhHiemNgheo(chiPhiNhap, _age, gender);
+                                            var responseBHBT0 = Process.BHBT_BenhHiemNgheo(chiPhiNhap, _age, gender);
                                             if (!responseBHBT0.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT0.Value);
@@ -523,7 +523,7 @@ namespace EApp.Web.Controllers
                                             var luachon = ConvertUtil.ToInt32(Request["LuaChonTienBaoHiem"]);
                                             _insuranceMoreIllustration.InputMoney = ConvertUtil.ToDecimal(luachon);
 
-                                            var responseBHBT14 = EApp.Web.Common.Calculator.Process.BHBT_NamVien(luachon, _age);
+                                            var responseBHBT14 = Process.BHBT_NamVien(luachon, _age);
                                             if (!responseBHBT14.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT14.Value);
@@ -562,7 +562,7 @@ namespace EApp.Web.Controllers
                                                 return Json(ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BMH_BHBT_Tong_CI20_CI2019, "InputMoney-BHBT_BenhHiemNgheo"), JsonRequestBehavior.AllowGet);
                                             }
 
-                                            var responseBHBT1 = EApp.Web.Common.Calculator.Process.BHBT_BenhHiemNgheo_CI20(chiPhiNhap, _age, gender);
+                                            var responseBHBT1 = Process.BHBT_BenhHiemNgheo_CI20(chiPhiNhap, _age, gender);
                                             if (!responseBHBT1.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT1.Value);
@@ -592,7 +592,7 @@ namespace EApp.Web.Controllers
                                                 return Json(ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BMH_BHBT_TongSoTien_BHBS, "InputMoney-BHBT_TV_TTTBVV"), JsonRequestBehavior.AllowGet);
                                             }
 
-                                            var responseBHBT2 = EApp.Web.Common.Calculator.Process.BHBT_TV_TTTBVV(chiPhiNhap, doubleIllustrationInsuranceTotal, _age);
+                                            var responseBHBT2 = Process.BHBT_TV_TTTBVV(chiPhiNhap, doubleIllustrationInsuranceTotal, _age);
                                             if (!responseBHBT2.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT2.Value);
@@ -622,7 +622,7 @@ namespace EApp.Web.Controllers
                                                 return Json(ResponseCreator.CreateResponseValidate(StaticEnum.ResponseStatus.UnValidate, ValidateConst.BMH_BHBT_TongSoTien_BHBS, "InputMoney-BHBT_TTVV"), JsonRequestBehavior.AllowGet);
                                             }
 
-                                            var responseBHBT3 = EApp.Web.Common.Calculator.Process.BHBT_TTVV(chiPhiNhap, doubleIllustrationInsuranceTotal, _age);
+                                            var responseBHBT3 = Process.BHBT_TTVV(chiPhiNhap, doubleIllustrationInsuranceTotal, _age);
                                             if (!responseBHBT3.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT3.Value);
@@ -636,7 +636,7 @@ namespace EApp.Web.Controllers
                                             break;
 
                                         case "BHBT_HoTroThuNhap":
-                                            var responseBHBT4 = EApp.Web.Common.Calculator.Process.BHBT_HoTroThuNhap(chiPhiNhap, doubleIllustrationInsuranceTotal, _ageND);
+                                            var responseBHBT4 = Process.BHBT_HoTroThuNhap(chiPhiNhap, doubleIllustrationInsuranceTotal, _ageND);
                                             if (!responseBHBT4.IsError)
                                             {
                                                 _insuranceMoreIllustration.TotalMoney = ConvertUtil.ToDecimal(responseBHBT4.Value);
